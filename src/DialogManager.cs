@@ -217,6 +217,7 @@ public class DialogManager : MonoBehaviour
                 JournalManager.ChangeCard(2);
                 questComplete = true;
                 QuestManager.inQuest = false;
+                QuestManager.amachaQuetsComplete = true;
                 QuestManager.completedQuestCount++;
                 CurrentObjectiveHandler.StaticSetCurrentObjective("");
             }  

@@ -145,9 +145,9 @@ public class TransitionManager : MonoBehaviour
 
             break;
           case "Transitions/GraveyardToMain":
-            // On Day 3 the way back from the graveyard is closed; no position is set, so
-            // transitionPos keeps its last value and the fade still runs.
-            if(sceneName == "Day 3") {}
+            // On Day 3 the way back from the graveyard is closed, so the passage is blocked and
+            // neither fades nor moves the player.
+            if(sceneName == "Day 3") { failedAttempt = true; }
                 else {
                 transitionPos = transitionPositions[3];
                 transitionDirection = 'x';
@@ -291,10 +291,11 @@ public class TransitionManager : MonoBehaviour
         playerRb.WakeUp();
         journal.GetComponent<MonoBehaviour>().enabled = true;
 
-        // The flag is never cleared, so this line replays on every later transition in the scene.
+        // The flag is cleared once the line is queued, so it plays only on the first exit.
         if(initialParentSingleDialogue) {
             DialogManager.ReceivedSingleDialogue(9, 9, 9, true);
             parentSingleDialoguePlayed = true;
+            initialParentSingleDialogue = false;
         }
 
         // playEndMusic is never reset, so every later transition in the scene replays the music.
