@@ -21,7 +21,7 @@ public class JobTests
         var quit = new Play(0).Do("mouse 0 -1", "click", "wait 0.6");
         Assert.Contains("sound: quitAudioClip", quit.Output);
         Assert.False(Application.quitting);
-        Assert.True(quit.Do("wait 0.4").Output.EndsWith("the game quits\n"));
+        Assert.EndsWith("the game quits\n", quit.Do("wait 0.4").Output);
     }
 
     [Theory]
@@ -129,6 +129,7 @@ public class JobTests
         var day = Play.AllQuestsDone(3);
         day.Talk();
         Assert.Contains("sound: endMusic", day.Fresh().Through(59.7f, 2).Output);
+        Assert.Equal(new[] { "Moriko: playerToGhostLines 0", "The Son: ghostLines 0" }, day.Ask(120, 2).Take(2));
         Assert.Null(day.Go(110, 2).Do("press E", "wait 5.6")["sprite Bouquet"]);
         Assert.NotNull(day.Do("wait 0.4")["sprite Bouquet"]);
         Assert.Equal(": playerSingleDialogue 10", day.Talk().Last());
@@ -168,11 +169,12 @@ public class JobTests
     {
         var day = new Play(2).Begin().Go(0, 196.5f);
         Assert.NotEqual("0", day["fade"]);
-        var frames = Enumerable.Range(0, 60).Select(_ => (fade: day.Do("wait 0.02")["fade"], y: day.At.y)).ToList();
-        var arrival = frames.FindIndex(f => f.y < 100);
+        var frames = Enumerable.Range(0, 60).Select(_ => (fade: day.Do("move 1 0 0.02")["fade"], at: day.At)).ToList();
+        var arrival = frames.FindIndex(f => f.at.y < 100);
         Assert.Equal("1", frames[arrival - 1].fade);
-        Assert.True(frames[arrival - 1].y > 196);
-        Assert.Equal(("0", -80f), (day["fade"], day.At.x));
+        Assert.All(frames.Take(arrival), f => Assert.Equal(0, f.at.x));
+        Assert.Equal(-80, frames[arrival].at.x);
+        Assert.Equal("0", day["fade"]);
         Assert.Contains("sound: doorOpen", day.Output);
     }
 
