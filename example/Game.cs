@@ -59,7 +59,7 @@ public class Game
                     seconds = Number(1);
                     break;
                 case "select":
-                    Engine.Objects.First(o => o.name == words[1]).GetComponent<TMP_Dropdown>().value = int.Parse(words[2]);
+                    Engine.Objects.Select(o => o.GetComponent<TMP_Dropdown>()).First(d => d?.gameObject.name == words[1]).value = int.Parse(words[2]);
                     break;
                 default:
                     return $"unknown command: {command}\n";
