@@ -59,19 +59,15 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 linearVelocity;
-        public bool sleeping;
 
         public Vector2 position => transform.position;
 
         public void MovePosition(Vector2 position) => transform.position = new Vector3(position.x, position.y, transform.position.z);
 
-        public void Sleep()
-        {
-            linearVelocity = Vector2.zero;
-            sleeping = true;
-        }
+        /// <summary>Stops the body; nothing here moves it but MovePosition, so waking has nothing to undo.</summary>
+        public void Sleep() => linearVelocity = Vector2.zero;
 
-        public void WakeUp() => sleeping = false;
+        public void WakeUp() { }
     }
 
     public class Collider2D : Behaviour { }
