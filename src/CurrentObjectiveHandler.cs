@@ -30,12 +30,16 @@ public class CurrentObjectiveHandler : MonoBehaviour
     {
         if (objectiveChanged)
         {
+            StopAllCoroutines();
+            showingObjective = false;
             StartCoroutine(SetCurrentObjective(staticCurrentObjective));
             objectiveChanged = false;
         }
 
         if (Input.GetKeyDown(KeyCode.Tab))
         {
+            StopAllCoroutines();
+            showingObjective = false;
             StartCoroutine(SetCurrentObjective(staticCurrentObjective));
         }
         
@@ -43,8 +47,8 @@ public class CurrentObjectiveHandler : MonoBehaviour
 
     private IEnumerator SetCurrentObjective(string currObj)
     {
-        // The flag stops a second coroutine from replacing the text while one is already showing.
-        // If one is running, a new call skips the loop and clears the flag at once.
+        // Update stops the one showing and clears the flag first, so a new objective replaces the
+        // old one and shows for the full three seconds.
         while (!showingObjective)
         {
             currentObjective.text = currObj;

@@ -50,6 +50,8 @@ public class DialogManager : MonoBehaviour
     public static bool sd_playerSpeech;
     
     private bool talkedToParents = false;
+    private bool talkedToMourner = false;
+    private bool talkedToGhost = false;
 
     private bool allQuestsCompleteDialoguePlayed = false;
 
@@ -294,9 +296,10 @@ public class DialogManager : MonoBehaviour
         }
 
         //Mourner
-        if (PlayerInteraction.InRange("NPC/Mourner"))
+        if (PlayerInteraction.InRange("NPC/Mourner") & !talkedToMourner)
         {
             ShowDialogue();
+            talkedToMourner = true;
             if (sceneName == "SampleScene")
             {
                 StartCoroutine(RunDialogue(4, 0, 9, true));
@@ -326,9 +329,10 @@ public class DialogManager : MonoBehaviour
         }
             
         //Ghost
-        if (PlayerInteraction.InRange("NPC/Ghost"))
+        if (PlayerInteraction.InRange("NPC/Ghost") & !talkedToGhost)
         {
             ShowDialogue();
+            talkedToGhost = true;
             if(sceneName == "Day 2")
             {
                 StartCoroutine(RunDialogue(6, 0, 6, false));
@@ -703,12 +707,13 @@ public class DialogManager : MonoBehaviour
             ShowText(dialogText, npcDialogue[1, 9]);
         }
         ShowDialogue();
-        // Without this wait the click that closed the prior dialogue could still count. The loop
-        // then needs a fresh press.
+        // Without this wait the click that closed the prior dialogue could still count. The frame
+        // passed after it makes the choice loop need a fresh press.
         while (!Input.GetMouseButtonDown(0))
         {
             yield return null;
         }
+        yield return null;
 
         while (!choiceMade)
         {

@@ -87,7 +87,7 @@ public class JournalManager : MonoBehaviour
 
             // Clicking "Journal/Open" toggles the journal. "Journal/Close" only closes, and its
             // collider is enabled only while the journal is open.
-            if (UIMouseHover.GetPointer() == "Journal/Open" && Input.GetMouseButtonDown(0))
+            if (UIMouseHover.GetPointer() == "Journal/Open" && Input.GetMouseButtonDown(0) && DialogManager.showingDialogue is false)
             {
                 if (viewingJournal)
                 {

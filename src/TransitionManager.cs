@@ -298,9 +298,10 @@ public class TransitionManager : MonoBehaviour
             initialParentSingleDialogue = false;
         }
 
-        // playEndMusic is never reset, so every later transition in the scene replays the music.
+        // playEndMusic is cleared once played, so later transitions do not replay the music.
         if(playEndMusic) {
             audioSource.PlayOneShot(endMusic);
+            playEndMusic = false;
         }
     }
 

@@ -25,7 +25,7 @@ public class UIMouseHover : MonoBehaviour
         // Each instance runs this raycast every frame; only the last one to write sets hoveringUI.
         RaycastHit2D mouseIntersection = Physics2D.GetRayIntersection(Camera.main.ScreenPointToRay(Input.mousePosition));
         
-        // When nothing is hit, hoveringUI keeps its previous value.
+        // When nothing is hit, the pointer is over no UI either.
         if(mouseIntersection.collider != null) {
             // Layer 5 is Unity's built-in UI layer.
             if(mouseIntersection.collider.gameObject.layer == 5) // if UI
@@ -36,6 +36,10 @@ public class UIMouseHover : MonoBehaviour
             {
                 hoveringUI = false;
             }
+        }
+        else
+        {
+            hoveringUI = false;
         }
     }
 

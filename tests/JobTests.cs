@@ -42,6 +42,9 @@ public class JobTests
         Assert.Equal("Collect Shungiku for Chef Kenji", day["text Objective/Text"]);
         Assert.Null(day.Do("wait 3")["text Objective/Text"]);
         Assert.Equal("Collect Shungiku for Chef Kenji", day.Do("press Tab")["text Objective/Text"]);
+        // A new objective replaces the one on screen.
+        var atelier = new Play(1).Begin().ToMain().Enter(20).Go(0, 503).Do("press Tab", "press E");
+        Assert.Equal("Help Aiko with her painting", atelier["text Objective/Text"]);
     }
 
     [Fact]
@@ -79,7 +82,7 @@ public class JobTests
         var day = new Play(1).Begin().ToMain().Enter(20);
         day.Ask(0, 503);
         Assert.NotNull(day["sprite Rainbow"]);
-        Assert.StartsWith("waterfallPaintingSprite", day.Do("mouse 1002 0", "click")["sprite Painting"]);
+        Assert.StartsWith("waterfallPaintingSprite", day.Do("click", "mouse 1002 0", "click")["sprite Painting"]);
         Assert.Null(day["sprite Rainbow"]);
         Assert.Equal("Aiko: atelierLines 6", day.Talk()[0]);
         Assert.Equal("tsubakiUnlocked", day.Do("press J")["sprite tsubakiCard"]);
@@ -119,6 +122,7 @@ public class JobTests
         var day = Play.AllQuestsDone(1);
         day.Talk();
         Assert.Equal("Mourner: mournerLines 0", day.Through(59.7f, 2).Ask(110, 2)[0]);
+        Assert.Null(day.Do("press E")["sprite Dialog/Box"]);
         Assert.Equal("Go to the forest", day.Do("press Tab")["text Objective/Text"]);
         Assert.Equal("Day 2", day.Through(99.5f, 2).Go(50, 2).Through(50, 4.5f)["scene"]);
     }
@@ -130,6 +134,7 @@ public class JobTests
         day.Talk();
         Assert.Contains("sound: endMusic", day.Fresh().Through(59.7f, 2).Output);
         Assert.Equal(new[] { "Moriko: playerToGhostLines 0", "The Son: ghostLines 0" }, day.Ask(120, 2).Take(2));
+        Assert.Null(day.Do("press E")["sprite Dialog/Box"]);
         Assert.Null(day.Go(110, 2).Do("press E", "wait 5.6")["sprite Bouquet"]);
         Assert.NotNull(day.Do("wait 0.4")["sprite Bouquet"]);
         Assert.Equal(": playerSingleDialogue 10", day.Talk().Last());
@@ -213,6 +218,7 @@ public class JobTests
         Assert.Equal(("cursorSpriteHover", "Journal/Open"), (day["cursor"], UIMouseHover.GetPointer()));
         day.Do("mouse 1000 30");
         Assert.Equal(("cursorSpriteDefault", ""), (day["cursor"], UIMouseHover.GetPointer()));
+        Assert.False(UIMouseHover.hoveringUI);
     }
 
     [Fact]

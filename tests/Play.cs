@@ -109,7 +109,7 @@ public class Play
     public Play Aiko()
     {
         Enter(20).Ask(0, 503);
-        Do("mouse 1000 0", "click").Talk();
+        Do("click", "mouse 1000 0", "click").Talk();
         return Leave();
     }
 

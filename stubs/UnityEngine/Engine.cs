@@ -160,9 +160,11 @@ namespace UnityEngine
             {
                 if (b.enabled)
                     Send(b, "OnDisable");
-                coroutines.Where(c => c.owner == b).ToList().ForEach(c => c.done = true);
+                StopCoroutines(b);
             }
         }
+
+        internal static void StopCoroutines(MonoBehaviour owner) => coroutines.Where(c => c.owner == owner).ToList().ForEach(c => c.done = true);
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {

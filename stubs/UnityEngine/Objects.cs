@@ -109,6 +109,8 @@ namespace UnityEngine
             if (routine != null)
                 routine.done = true;
         }
+
+        public void StopAllCoroutines() => Engine.StopCoroutines(this);
     }
 
     public class Coroutine
