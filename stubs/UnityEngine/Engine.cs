@@ -39,19 +39,20 @@ namespace UnityEngine
         public static void Step()
         {
             Awaken();
-            foreach (var b in Behaviours().Where(b => !b.started && b.enabled && b.gameObject.activeInHierarchy))
+            // No script makes objects, so the same behaviours serve the whole frame.
+            var behaviours = Behaviours();
+            bool Running(MonoBehaviour b) => b.enabled && b.gameObject.activeInHierarchy;
+            foreach (var b in behaviours.Where(b => !b.started && Running(b)))
             {
                 b.started = true;
                 Send(b, "Start");
             }
-            foreach (var b in Behaviours())
-                if (b.started && b.enabled && b.gameObject.activeInHierarchy)
-                    Send(b, "FixedUpdate");
+            foreach (var b in behaviours.Where(b => b.started && Running(b)))
+                Send(b, "FixedUpdate");
             Physics();
             Mouse();
-            foreach (var b in Behaviours())
-                if (b.started && b.enabled && b.gameObject.activeInHierarchy)
-                    Send(b, "Update");
+            foreach (var b in behaviours.Where(b => b.started && Running(b)))
+                Send(b, "Update");
             foreach (var c in coroutines.ToList())
                 if (!c.done && c.resumeFrame <= frame && Time.time >= c.resumeTime - 1e-4f)
                     Advance(c);
@@ -95,12 +96,13 @@ namespace UnityEngine
         private static void Physics()
         {
             var colliders = Colliders().ToList();
+            var bodies = colliders.Select(c => c.GetComponent<Rigidbody2D>() != null).ToList();
             var now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     var (a, b) = (colliders[i], colliders[j]);
-                    if ((a.GetComponent<Rigidbody2D>() != null || b.GetComponent<Rigidbody2D>() != null) && a.Overlaps(b))
+                    if ((bodies[i] || bodies[j]) && a.Overlaps(b))
                         now.Add((a, b));
                 }
             foreach (var (a, b) in touching.Where(p => !now.Contains(p)))
