@@ -38,9 +38,9 @@ namespace UnityEngine
         /// <summary>One frame of 0.02 seconds.</summary>
         public static void Step()
         {
-            Awaken();
             // No script makes objects, so the same behaviours serve the whole frame.
             var behaviours = Behaviours();
+            Awaken(behaviours);
             bool Running(MonoBehaviour b) => b.enabled && b.gameObject.activeInHierarchy;
             foreach (var b in behaviours.Where(b => !b.started && Running(b)))
             {
@@ -74,15 +74,15 @@ namespace UnityEngine
             touching.Clear();
             hovered = null;
             SceneManager.Build(index);
-            Awaken();
+            Awaken(Behaviours());
             loads++;
         }
 
-        private static List<MonoBehaviour> Behaviours() => objects.ToList().SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+        private static List<MonoBehaviour> Behaviours() => objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
 
-        private static void Awaken()
+        private static void Awaken(List<MonoBehaviour> behaviours)
         {
-            foreach (var b in Behaviours().Where(b => !b.awoken && b.gameObject.activeInHierarchy))
+            foreach (var b in behaviours.Where(b => !b.awoken && b.gameObject.activeInHierarchy))
             {
                 b.awoken = true;
                 Send(b, "Awake");
